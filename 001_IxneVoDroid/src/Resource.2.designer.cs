@@ -5,7 +5,6 @@ namespace IxneVo.Droid
 	/// <summary>
 	///  Resource Designer Class.
 	/// </summary>
-	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.0.0.73")]
 	public partial class Resource
 	{
 		public Resource()

@@ -1,5 +1,4 @@
 using IxneVo.ViewModels;
-using Plugin.LatestVersion;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
@@ -7,6 +6,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
 using Xamarin.Forms.Xaml;
+using Application = Xamarin.Forms.Application;
 
 namespace IxneVo.Views
 {

@@ -1,0 +1,1 @@
+Portal.Create(args).Run();
