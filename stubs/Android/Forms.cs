@@ -104,12 +104,19 @@ namespace Xamarin.Forms
             {
             }
 
-            public void StartTimer(TimeSpan interval, Func<bool> callback) =>
-                Task.Delay(interval).ContinueWith(_ => Host.Post(() =>
+            /// <summary>Ticks with the clock; ticks that come while the main thread waits run when it is pumped.</summary>
+            public void StartTimer(TimeSpan interval, Func<bool> callback)
+            {
+                Timer timer = null;
+                timer = new Timer(_ => Host.Post(() =>
                 {
-                    if (callback())
-                        StartTimer(interval, callback);
-                }));
+                    if (timer != null && !callback())
+                    {
+                        timer.Dispose();
+                        timer = null;
+                    }
+                }), null, interval, interval);
+            }
         }
     }
 }
