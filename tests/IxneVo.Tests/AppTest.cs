@@ -34,11 +34,17 @@ public abstract class AppTest : IDisposable
         return Phone.Screen();
     }
 
-    protected string SignIn(bool student, string login, string password)
+    /// <summary>Launches the app and, on the login page, shows the student or the staff sign-in.</summary>
+    protected void LaunchAs(bool student)
     {
         Phone.Launch();
         if (LoginPageViewModel.Instance.IsStudent != student)
             Run("tap Click here");
+    }
+
+    protected string SignIn(bool student, string login, string password)
+    {
+        LaunchAs(student);
         Run("type User Name " + login);
         Run("type Password " + password);
         return Run("tap Login");

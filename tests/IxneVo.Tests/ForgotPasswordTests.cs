@@ -5,9 +5,7 @@ public class ForgotPasswordTests : AppTest
 {
     string AskForCode(bool student, string login, string dateOfBirth)
     {
-        Phone.Launch();
-        if (IxneVo.ViewModels.LoginPageViewModel.Instance.IsStudent != student)
-            Run("tap Click here");
+        LaunchAs(student);
         Run("tap Forgot password?");
         Run("type Login of the user " + login);
         Run("date " + dateOfBirth);
