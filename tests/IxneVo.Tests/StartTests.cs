@@ -49,7 +49,9 @@ public class StartTests : AppTest
 
         Android.App.Host.Run(() => bar.SetStatusBarColor(Xamarin.Forms.Color.FromHsla(0, 0, 0.5)));
         Assert.Equal(Color.ParseColor("#666666").ToString(), window.StatusBarColor.ToString());
-        Assert.True(window.Flags.HasFlag(WindowFlags.TranslucentStatus | WindowFlags.LayoutNoLimits));
+        // The colour shows only on a window that draws the bar backgrounds and is not translucent.
+        Assert.True(window.Flags.HasFlag(WindowFlags.DrawsSystemBarBackgrounds | WindowFlags.LayoutNoLimits));
+        Assert.False(window.Flags.HasFlag(WindowFlags.TranslucentStatus));
 
         Android.App.Host.Run(() => bar.ChangeStatusBarColorToWhite());
         Assert.Equal(("#FFFFFFFF", "#FFFFFFFF"), (window.StatusBarColor.ToString(), window.NavigationBarColor.ToString()));

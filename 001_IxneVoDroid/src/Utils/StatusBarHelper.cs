@@ -51,10 +51,11 @@ namespace IxneVo.Droid.Utils
                 Device.BeginInvokeOnMainThread(() =>
                 {
                     var droidColor = color.ToAndroid();
-                    Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity.Window.DecorView.SystemUiVisibility = (StatusBarVisibility)SystemUiFlags.LightStatusBar;
-                    Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity.Window.SetTitleColor(Android.Graphics.Color.White);
-                    Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity.Window.SetStatusBarColor(droidColor);
-                    Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity.Window.SetNavigationBarColor(droidColor);
+                    var window = GetCurrentWindow();
+                    window.DecorView.SystemUiVisibility = (StatusBarVisibility)SystemUiFlags.LightStatusBar;
+                    window.SetTitleColor(Android.Graphics.Color.White);
+                    window.SetStatusBarColor(droidColor);
+                    window.SetNavigationBarColor(droidColor);
                 });
             }
         }
@@ -104,12 +105,12 @@ namespace IxneVo.Droid.Utils
                 // Darkens the requested colour by 0.1 luminosity, e.g. 0.5 becomes 0.4, clamped at
                 // 0.
                 var droidColor = color.AddLuminosity(-0.1).ToAndroid();
-                // Unlike the other methods this runs on the calling thread and adds
-                // TranslucentStatus rather than clearing it, so content can extend under the bars.
-                Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity.Window.AddFlags(WindowManagerFlags.TranslucentStatus);
-                Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity.Window.AddFlags(WindowManagerFlags.LayoutNoLimits);
-                Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity.Window.SetStatusBarColor(droidColor);
-                Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity.Window.SetNavigationBarColor(droidColor);
+                // Unlike the other methods this runs on the calling thread and adds LayoutNoLimits,
+                // so content can extend under the bars.
+                var window = GetCurrentWindow();
+                window.AddFlags(WindowManagerFlags.LayoutNoLimits);
+                window.SetStatusBarColor(droidColor);
+                window.SetNavigationBarColor(droidColor);
             }
         }
 
