@@ -46,5 +46,12 @@ namespace IxneVo.Views
                 }
             }
         }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            // OnAppearing subscribes again, so each appearance holds one subscription.
+            MessagingCenter.Unsubscribe<string>(this, "ReceivedOTP");
+        }
     }
 }
