@@ -24,7 +24,7 @@ namespace IxneVo.Droid.Utils
         {
             // LightStatusBar (dark icons on a light bar) exists only from API 23; older devices
             // are left unchanged.
-            if ((int)Build.VERSION.SdkInt >= 23)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.M)
             {
                 // Window changes must run on the UI thread; the call is queued, so the bars change
                 // after this method returns.
@@ -46,14 +46,14 @@ namespace IxneVo.Droid.Utils
         [Obsolete]
         public void SetBarColor(Xamarin.Forms.Color color)
         {
-            if ((int)Build.VERSION.SdkInt >= 23)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.M)
             {
                 Device.BeginInvokeOnMainThread(() =>
                 {
                     var droidColor = color.ToAndroid();
                     var window = GetCurrentWindow();
                     window.DecorView.SystemUiVisibility = (StatusBarVisibility)SystemUiFlags.LightStatusBar;
-                    window.SetTitleColor(Android.Graphics.Color.White);
+                    window.SetTitleColor(Color.White);
                     window.SetStatusBarColor(droidColor);
                     window.SetNavigationBarColor(droidColor);
                 });
@@ -63,7 +63,7 @@ namespace IxneVo.Droid.Utils
         [Obsolete]
         public void ChangeStatusBarColorToBlack()
         {
-            if ((int)Build.VERSION.SdkInt >= 23)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.M)
             {
                 Device.BeginInvokeOnMainThread(() =>
                 {
@@ -82,7 +82,7 @@ namespace IxneVo.Droid.Utils
         [Obsolete]
         public void HideStatusBar()
         {
-            if ((int)Build.VERSION.SdkInt >= 23)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.M)
             {
                 Device.BeginInvokeOnMainThread(() =>
                 {
@@ -100,7 +100,7 @@ namespace IxneVo.Droid.Utils
         }
         public void SetStatusBarColor(Xamarin.Forms.Color color)
         {
-            if ((int)Build.VERSION.SdkInt >= (int)BuildVersionCodes.Lollipop)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
             {
                 // Darkens the requested colour by 0.1 luminosity, e.g. 0.5 becomes 0.4, clamped at
                 // 0.
