@@ -19,17 +19,16 @@ namespace IxneVo.Views
             base.OnAppearing();
 
             MessagingCenter.Subscribe<string>(this, "ReceivedOTP", message => {
-            string OTP;
-            var ReceivedOTP = (message).Split();
+            string otp;
+            var words = message.Split();
             try
             {
                 // Split() with no arguments splits on whitespace, so the code is taken as the
                 // tenth word of the text message; a shorter or reworded message throws and is
                 // swallowed, leaving OtpText unchanged.
-                OTP = ReceivedOTP[9];
+                otp = words[9];
                 // Strips a trailing full stop when the code ends the sentence.
-                string output = OTP.Replace(".", string.Empty);
-                ForgotPasswordPageViewModel.Instance.OtpText = output;
+                ForgotPasswordPageViewModel.Instance.OtpText = otp.Replace(".", string.Empty);
             }
             catch (Exception)
             { }
@@ -37,8 +36,8 @@ namespace IxneVo.Views
 
             // Copied to a list because RemovePage changes the navigation stack while it is being
             // walked.
-            var superPages = Application.Current.MainPage.Navigation.NavigationStack.ToList();
-            foreach (var page in superPages)
+            var pages = Application.Current.MainPage.Navigation.NavigationStack.ToList();
+            foreach (var page in pages)
             {
                 if (page.GetType() != typeof(ForgotPasswordPage))
                 {
