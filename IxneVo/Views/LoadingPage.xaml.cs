@@ -3,10 +3,7 @@ using System;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using Xamarin.Forms.PlatformConfiguration;
-using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
 using Xamarin.Forms.Xaml;
-using Application = Xamarin.Forms.Application;
 
 namespace IxneVo.Views
 {
@@ -99,7 +96,7 @@ namespace IxneVo.Views
                     Preferences.Set("LogoPath", setting.str5);
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 
             }
@@ -140,7 +137,7 @@ namespace IxneVo.Views
                     await App.CustomSoapService.VerifyLogin(1, objData);
                 }
             }
-            catch(Exception e)
+            catch(Exception)
             {
                 
             }            
